@@ -16,7 +16,7 @@ namespace MadLevelManager
 
 	public static class MadLevel
 	{
-		public enum Type { Level, Other, Extra }
+		public enum Type { Level }
 
 		// The configuration's one group, in order.
 		public static MadLevelConfiguration[] levels;
