@@ -183,7 +183,10 @@ public class GamePlay : MonoBehaviour {
 		{
 
 			totalTime.text = "00:00";
-			StartCoroutine(	MissionFailed());
+			// temp stays at or below 0, so the failure is started on the first such frame only.
+			if(!timeUp)
+				StartCoroutine(	MissionFailed());
+			timeUp = true;
 
 		}
 
@@ -296,6 +299,7 @@ public void Resume()
 
 	private float temp=150.00f;
 	private int sec;
+	private bool timeUp;
 	/// <summary>
 	/// 125 gives "02:05" and 3725 gives "01:02:05". The hour part is left out when it is zero.
 	/// </summary>

@@ -194,8 +194,11 @@ public class GameTests
 		Run("wait 60");
 		Assert.True(g.FailedPanel.activeSelf);
 		Assert.Equal(0, Time.timeScale);
+		// The failure starts once: what it did is not done again on later frames.
+		g.FailedPanel.GetComponent<AudioSource>().enabled = false;
 		Run("wait 1");
 		Assert.Equal("00:00", g.totalTime.text);
+		Assert.False(g.FailedPanel.GetComponent<AudioSource>().enabled);
 	}
 
 	[Fact]
