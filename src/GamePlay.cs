@@ -89,66 +89,66 @@ public class GamePlay : MonoBehaviour {
 		
 			CurLev=1;
 
-			temp=60.00f;
+			timeLeft=60.00f;
 			
 		}
 
 		else if(MadLevelManager.MadLevel.arguments == "2")
 		{
 			CurLev=2;
-			temp=60.00f;
+			timeLeft=60.00f;
 			
 		}
 		else if(MadLevelManager.MadLevel.arguments == "3")
 		{
 			rings = Levels[2].transform.childCount;
 			CurLev=3;
-			temp=100.00f;
+			timeLeft=100.00f;
 			
 		}
 		else if(MadLevelManager.MadLevel.arguments == "4")
 		{
 			CurLev=4;
-			temp=100.00f;
+			timeLeft=100.00f;
 			
 		}
 		else if(MadLevelManager.MadLevel.arguments == "5")
 		{
 			rings = Levels[4].transform.childCount;
 			CurLev=5;
-			temp=100.00f;
+			timeLeft=100.00f;
 			
 		}
 		else if(MadLevelManager.MadLevel.arguments == "6")
 		{
 			CurLev=6;
-			temp=150.00f;
+			timeLeft=150.00f;
 			
 		}
 		else if(MadLevelManager.MadLevel.arguments == "7")
 		{
 			rings = Levels[6].transform.childCount;
 			CurLev=7;
-			temp=150.00f;
+			timeLeft=150.00f;
 			
 		}
 		else if(MadLevelManager.MadLevel.arguments == "8")
 		{
 			CurLev=8;
-			temp=150.00f;
+			timeLeft=150.00f;
 			
 		}
 		else if(MadLevelManager.MadLevel.arguments == "9")
 		{
 			rings = Levels[8].transform.childCount;
 			CurLev=9;
-			temp=150.00f;
+			timeLeft=150.00f;
 			
 		}
 		else if(MadLevelManager.MadLevel.arguments == "10")
 		{
 			CurLev=10;
-			temp=150.00f;
+			timeLeft=150.00f;
 			
 		}
 
@@ -174,16 +174,16 @@ public class GamePlay : MonoBehaviour {
 
 
 
-		// The call also subtracts this frame's delta from temp and refreshes sec, so the text
+		// The call also subtracts this frame's delta from timeLeft and refreshes sec, so the text
 		// shows the value from the previous frame.
 		totalTime.text = convertToHHMMSS(	sec);
 
 
-		if(temp<=0)
+		if(timeLeft<=0)
 		{
 
 			totalTime.text = "00:00";
-			// temp stays at or below 0, so the failure is started on the first such frame only.
+			// timeLeft stays at or below 0, so the failure is started on the first such frame only.
 			if(!timeUp)
 				StartCoroutine(	MissionFailed());
 			timeUp = true;
@@ -297,7 +297,7 @@ public void Resume()
 	}
 
 
-	private float temp=150.00f;
+	private float timeLeft=150.00f;
 	private int sec;
 	private bool timeUp;
 	/// <summary>
@@ -305,9 +305,9 @@ public void Resume()
 	/// </summary>
 	public string	convertToHHMMSS(float seconds)
 	{
-		temp -= Time.deltaTime;
+		timeLeft -= Time.deltaTime;
 		
-		sec = Mathf.FloorToInt(temp);
+		sec = Mathf.FloorToInt(timeLeft);
 
 		var s = seconds % 60;
 		var m = Mathf.Floor(seconds % 3600 / 60);
