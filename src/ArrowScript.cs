@@ -7,7 +7,7 @@ int count;
 	int level;
 	// Use this for initialization
 	void Start () {
-;
+	
 	}
 	
 	// Update is called once per frame

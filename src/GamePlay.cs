@@ -251,7 +251,7 @@ public void Resume()
 	{
 		ad.AdmobInterStatial();
 		// At scale 0 deltaTime is 0, so physics and the countdown stop.
-		Time.timeScale = 0.00f;;
+		Time.timeScale = 0.00f;
 		pausePanel.SetActive(true);
 
 

@@ -37,9 +37,6 @@ public class inappurchase : MonoBehaviour {
 		ad = FindObjectOfType(typeof(ads)) as ads;
 
 		scorecount = PlayerPrefs.GetInt("Totalscore");
-
-
-		scorecount = PlayerPrefs.GetInt("Totalscore");
 		scoretxt.text = scorecount.ToString();
 		count = 0;
 		player[index].SetActive(true);
