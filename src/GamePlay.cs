@@ -347,7 +347,7 @@ public void Resume()
 		if(GameObject.FindGameObjectWithTag("sounds") != null)
 		{
 
-			GameObject.FindGameObjectWithTag("sounds").gameObject.SetActive(false);
+			GameObject.FindGameObjectWithTag("sounds").SetActive(false);
 		}
 
 
@@ -385,7 +385,7 @@ public void Resume()
         if (GameObject.FindGameObjectWithTag("sounds") != null)
         {
 
-            GameObject.FindGameObjectWithTag("sounds").gameObject.SetActive(false);
+            GameObject.FindGameObjectWithTag("sounds").SetActive(false);
         }
 
 

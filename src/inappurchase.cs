@@ -40,7 +40,7 @@ public class inappurchase : MonoBehaviour {
 		scoretxt.text = scorecount.ToString();
 		count = 0;
 		player[index].SetActive(true);
-		price.text = playerprices[index].ToString();
+		price.text = playerprices[index];
 
 
 		// Ownership key is the bike object's ToString(); 1 means owned. The first bike is always
@@ -86,7 +86,7 @@ public class inappurchase : MonoBehaviour {
 			player[index].SetActive(true);
 		
 			player[index -1].SetActive(false);
-			price.text = playerprices[index].ToString();
+			price.text = playerprices[index];
 			
 		}
 		else
@@ -94,7 +94,7 @@ public class inappurchase : MonoBehaviour {
 			index=0;
 			player[player.Length-1].SetActive(false);
 			player[index].SetActive(true);
-			price.text = playerprices[index].ToString();
+			price.text = playerprices[index];
 		}
 
 	}
@@ -107,7 +107,7 @@ public class inappurchase : MonoBehaviour {
 			player[index].SetActive(true);
 			
 			player[index +1].SetActive(false);
-			price.text = playerprices[index].ToString();
+			price.text = playerprices[index];
 		}
 		else
 		{
@@ -115,7 +115,7 @@ public class inappurchase : MonoBehaviour {
 			
 			player[0].SetActive(false);
 			player[index].SetActive(true);
-			price.text = playerprices[index].ToString();
+			price.text = playerprices[index];
 		}
 	}
 
